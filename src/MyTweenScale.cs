@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// Same as MyTweenPosition but on localScale.
+/// </summary>
+public class MyTweenScale : MonoBehaviour
+{
+	public bool isOnce;
+
+	public bool isPingPong;
+
+	public float speed;
+
+	[SerializeField]
+	private Vector3 fromSize = Vector3.one;
+
+	[SerializeField]
+	private Vector3 toSize = Vector3.one;
+
+	[SerializeField]
+	private int times = 4;
+
+	private bool isInit;
+
+	private bool isChangeSize;
+
+	private float sign;
+
+	private float value;
+
+	private Vector3 origin;
+
+	private void Start()
+	{
+		this.origin = base.transform.localScale;
+		this.isInit = true;
+	}
+
+	private void Update()
+	{
+		if (this.isPingPong)
+		{
+			this.value += this.speed * Time.deltaTime;
+			Vector3 a = this.fromSize - this.toSize;
+			// Example: fromSize 2, toSize 1 swings the scale between 1 and 2, with 1.5 at value 0.
+			base.transform.localScale = this.toSize + (1f + Mathf.Sin(this.value)) * 0.5f * a;
+			if (this.isOnce && this.value > (float)this.times)
+			{
+				base.gameObject.SetActive(false);
+			}
+		}
+		else if (this.isChangeSize)
+		{
+			// The tolerance grows with the step size so a frame's step cannot jump past the
+			// target.
+			if (Extensions.AlmostEquals(base.transform.localScale, this.toSize, this.speed * Time.deltaTime * 5f))
+			{
+				this.isChangeSize = false;
+			}
+			// Scales all axes equally, so it suits uniform scales only.
+			base.transform.localScale += this.speed * this.sign * Time.deltaTime * Vector3.one;
+		}
+	}
+
+	private void OnEnable()
+	{
+		if (!this.isInit)
+		{
+			return;
+		}
+		if (this.isOnce)
+		{
+			this.value = 0f;
+			base.transform.localScale = this.fromSize;
+		}
+		if (!this.isPingPong)
+		{
+			this.isChangeSize = true;
+			this.sign = ((base.transform.localScale.magnitude > this.toSize.magnitude) ? -1f : 1f);
+		}
+	}
+}
