@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;//DOTween
 
 /// <summary>
 /// 書本的UI

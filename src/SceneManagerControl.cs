@@ -10,7 +10,6 @@ using System.Linq;
 using Sys = System;
 
 using UnityEngine.Events;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 // 場景、頁面管理
 // Load/fadein/fadeout/

@@ -6,15 +6,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using OnionHead;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
-using Types = ObscuredSerializedObject.Types;
 
-using FullSerializer;
 
-using I2.Loc;
 
 /// <summary>
 /// Settings menu component. Its fields are wired in the Inspector and the toggle and button

@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
-using Types = ObscuredSerializedObject.Types;
 
-using FullSerializer;
 
 
 /// <summary>

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Events): UnityAction, UnityEvent, UnityEvent<T0> (runtime listeners only).
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -7,9 +8,11 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
+    // Serializable, as Unity's, so Instantiate gives the copy its own event (with the listeners it had).
+    [Serializable]
     public class UnityEvent
     {
-        private readonly List<UnityAction> m_Calls = new List<UnityAction>();
+        private List<UnityAction> m_Calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call)
         {
@@ -33,9 +36,10 @@ namespace UnityEngine.Events
         }
     }
 
+    [Serializable]
     public class UnityEvent<T0>
     {
-        private readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
+        private List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call)
         {

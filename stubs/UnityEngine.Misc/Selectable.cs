@@ -12,6 +12,7 @@ namespace UnityEngine.UI
     // A click (the host calls OnPointerClick) invokes onClick while the button is active and interactable.
     public class Button : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
         {
         }
@@ -28,6 +29,7 @@ namespace UnityEngine.UI
     // Setting isOn to a different value fires onValueChanged; a click flips it.
     public class Toggle : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }

@@ -467,7 +467,20 @@ namespace UnityEngine
             if (v == null) return null;
             object mapped;
             if (map.TryGetValue(v, out mapped)) return mapped;
-            if (v is Object || v is Delegate || v is string) return v;
+            Delegate d = v as Delegate;
+            if (d != null)
+            {
+                // A listener on an object of the tree calls the clone's object (Unity's persistent calls).
+                Delegate result = null;
+                foreach (Delegate one in d.GetInvocationList())
+                {
+                    object target;
+                    result = Delegate.Combine(result, one.Target != null && map.TryGetValue(one.Target, out target)
+                        ? Delegate.CreateDelegate(one.GetType(), target, one.Method) : one);
+                }
+                return result;
+            }
+            if (v is Object || v is string) return v;
             Type type = v.GetType();
             if (type.IsArray)
             {

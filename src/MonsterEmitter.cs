@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// 怪物產生點；載入關卡時由 SceneManagerControl 逐一 Init。
+/// </summary>
+public class MonsterEmitter : MonoBehaviour
+{
+    public bool IsInit { get; private set; }
+    public int m_SpawnCount;    // 已產生的怪物數
+
+    public void Init()
+    {
+        m_SpawnCount = 0;
+        IsInit = true;
+    }
+}
