@@ -22,7 +22,9 @@ public class DownloadManager : MonoBehaviour
         if (m_WWWMap.ContainsKey(file))
             return;
 
-        string url = m_BaseURL.EndsWith("/") ? m_BaseURL + file : m_BaseURL + "/" + file;
+        // 沒設定網址時 WWW 會失敗(顯示網路錯誤)，不會在這裡出錯
+        string baseURL = m_BaseURL ?? string.Empty;
+        string url = baseURL.EndsWith("/") ? baseURL + file : baseURL + "/" + file;
         m_WWWMap.Add(file, new WWW(url));
     }
 
