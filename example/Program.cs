@@ -34,6 +34,7 @@ public static class Program
 
         bool piped = Console.IsInputRedirected;
         bool entered = false;
+        string scene = null;
         while (!Host.QuitRequested)
         {
             string line;
@@ -51,6 +52,11 @@ public static class Program
             Host.Tick();
             foreach (KeyCode key in keys) Host.ReleaseKey(key);
 
+            if (SceneManager.GetActiveScene().name != scene)
+            {
+                scene = SceneManager.GetActiveScene().name;
+                Console.WriteLine("[player] scene " + scene);
+            }
             if (stageID != 0 && !entered && SceneManager.GetActiveScene().name == "Menu" && GameObject.Find("CanvasMenuUI") != null)
             {
                 entered = true;
