@@ -43,7 +43,7 @@ public abstract class World : IDisposable
         m_Server = GameServer.Start();
         Player.RegisterScenes();
         Player.BuildBoot(m_Server.Url);
-        Host.RunUntil(() => GameObject.Find("CanvasMenuUI") != null && !GameObject.Find("Main/SceneManager/CanvasStartPageUI"));
+        Host.RunUntil(() => GameObject.Find("CanvasMenuUI") != null && Hub.m_SceneManagerControl.m_CanvasStartPageUI.alpha == 0f);
     }
 
     // Enters a stage from the Menu and waits until it is playable.

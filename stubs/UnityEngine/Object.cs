@@ -211,14 +211,24 @@ namespace UnityEngine
             }
         }
 
-        // Find and the tag look-ups see active objects only, as Unity's do.
+        // Find and the tag look-ups see active objects only, as Unity's do. A name with '/' is a
+        // path of parent names ending at the object ("/Main/X" starts at a root).
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.LiveObjects())
             {
-                if (go.activeInHierarchy && go.name == name) return go;
+                if (go.activeInHierarchy && PathIs(go.m_Transform, name)) return go;
             }
             return null;
+        }
+
+        private static bool PathIs(Transform t, string path)
+        {
+            int cut = path.LastIndexOf('/');
+            if (cut < 0) return t.m_GameObject.name == path;
+            if (t.m_GameObject.name != path.Substring(cut + 1)) return false;
+            if (cut == 0) return t.m_Parent == null;
+            return t.m_Parent != null && PathIs(t.m_Parent, path.Substring(0, cut));
         }
 
         public static GameObject FindWithTag(string tag)
