@@ -142,15 +142,11 @@ namespace StandIn
                     return new JsonObject { ["inapppurchase"] = m_Products.DeepClone() }.ToJsonString();
 
                 case "save_fb_user_id":
-                    if (string.IsNullOrEmpty(p0))
-                        return Error("ERROR_0400");
                     if (!m_BoundFbIds.Add(p0))
                         return Error("ERROR_0011");     // already bound
                     return "true";
 
                 case "Unbind_fb_user_id":
-                    if (string.IsNullOrEmpty(p0))
-                        return Error("ERROR_0400");
                     if (!m_BoundFbIds.Remove(p0))
                         return Error("ERROR_0013");     // no such record
                     return "true";
