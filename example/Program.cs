@@ -1,9 +1,4 @@
-// The start: does the Unity player's part and no more. It builds the boot scene's objects,
-// registers the Menu and stage scenes, starts the game-server stand-in, then runs frames until
-// Application.Quit() or the end of standard input. Each input line names the keys pressed for one
-// frame (KeyCode names, e.g. "Escape"; "click:Name" clicks the active object of that name).
-// From a pipe every line is one frame; from a terminal frames run at 60 a second.
-// Given a stage ID it enters that stage once the Menu is up, as the stage page would.
+// The start: does the Unity player's part and no more (README.md's Start section tells how to run it).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -66,8 +66,7 @@ public class ButtonCD : MonoBehaviour
 	/// </summary>
 	private void InitBtnCD ()
 	{
-		// Registered under the ButtonHandler's Name; a second button with the same name is not
-		// registered.
+		// Registered under the ButtonHandler's Name; the button registered last under a name counts.
 		ButtonCDManager.s_ButtonCDManager.RegisterBtnCD(GetComponent<ButtonHandler>().Name, this);
 		m_isCD = false;
 		m_imageCD.gameObject.SetActive(false);

@@ -25,11 +25,7 @@ public class ButtonCDManager
 
 	public void RegisterBtnCD ( string name, ButtonCD btn )
 	{
-		// The first button registered under a name is kept.
-		if (m_listBtnCD.ContainsKey(name))
-			return;
-
-		m_listBtnCD.Add(name, btn);
+		m_listBtnCD[name] = btn;
 
 	}
 

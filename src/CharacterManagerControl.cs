@@ -10,15 +10,6 @@ public class CharacterManagerControl : MonoBehaviour
     {
         Saltoo,
         Airi,
-        Til,
-        Zessica,
-        Azusya,
-        Hibana,
-        Shiya,
-        Sunaba,
-        Byakko,
-        Yaksya,
-        Vin,
         Moon,
     }
 

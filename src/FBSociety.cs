@@ -11,7 +11,7 @@ public class FBSociety : MonoBehaviour
     private Action m_OnLoginDone;
 
     /// <summary>
-    /// 登入成功後記下 FBUserID 再回呼；取消或失敗只記 Log，不回呼
+    /// 登入結束後回呼：成功時先記下 FBUserID；取消或失敗記 Log，FBUserID 留空（由呼叫者的失敗流程收尾）
     /// </summary>
     public void Login(Action onDone)
     {
@@ -36,16 +36,18 @@ public class FBSociety : MonoBehaviour
         if (result.Cancelled)
         {
             Debug.Log("FB login cancelled");
-            return;
+            PlayerSaveData.s_PlayerData.FBUserID = string.Empty;
         }
-        if (!string.IsNullOrEmpty(result.Error) || result.AccessToken == null)
+        else if (!string.IsNullOrEmpty(result.Error) || result.AccessToken == null)
         {
             Debug.LogError("FB login error: " + result.Error);
-            return;
+            PlayerSaveData.s_PlayerData.FBUserID = string.Empty;
         }
-
-        PlayerSaveData.s_PlayerData.FBUserID = result.AccessToken.UserId;
-        MyGameTools.ShowLog("FB login: " + result.AccessToken.UserId);
+        else
+        {
+            PlayerSaveData.s_PlayerData.FBUserID = result.AccessToken.UserId;
+            MyGameTools.ShowLog("FB login: " + result.AccessToken.UserId);
+        }
 
         Action onDone = m_OnLoginDone;
         m_OnLoginDone = null;

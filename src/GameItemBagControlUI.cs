@@ -131,6 +131,8 @@ public class GameItemBagControlUI : MonoBehaviour
 		m_select.anchoredPosition = Vector2.zero ;
 		m_select.localScale = Vector3.one;
 		m_select.gameObject.SetActive(true);
+		m_useButton.interactable = true;
+		m_useImage.color = Color.white;
 	}
 
 	/// <summary>
@@ -140,6 +142,9 @@ public class GameItemBagControlUI : MonoBehaviour
 	{
 		// Needs a selected item; uses one of its ID.
 		m_MyGameItemManager.UseGameItem(m_SelectGameItemUI.m_ItemID , 1);
+		Cleardata();
+		SetBags();
+		InitButton();
 	}
 
 	/// <summary>

@@ -57,8 +57,15 @@ public class GameManagerControl : MonoBehaviour
         }
     }
 
+    // 暫停前的遊戲速度（快速模式 2.5），恢復時還原；暫停中切換快速模式時以切換後的速度為準
+    private float m_RunTimeScale = 1f;
+
     public void OnPauseGame()
     {
+        if (Time.timeScale > 0f)
+        {
+            m_RunTimeScale = Time.timeScale;
+        }
         IsGamePause = true;
         Time.timeScale = 0f;
     }
@@ -66,7 +73,10 @@ public class GameManagerControl : MonoBehaviour
     public void OnResumeGame()
     {
         IsGamePause = false;
-        Time.timeScale = 1f;
+        if (Time.timeScale == 0f)
+        {
+            Time.timeScale = m_RunTimeScale;
+        }
     }
 
     // 加一條命，不超過上限（ignoreLimit 為 true 時不受上限限制）

@@ -6,11 +6,9 @@ using UnityEngine;
 public class MonsterEmitter : MonoBehaviour
 {
     public bool IsInit { get; private set; }
-    public int m_SpawnCount;    // 已產生的怪物數
 
     public void Init()
     {
-        m_SpawnCount = 0;
         IsInit = true;
     }
 }

@@ -51,9 +51,7 @@ public class MyDataTable
                         float value = 0;
                         if (!string.IsNullOrEmpty(this.csvTable[rowNum][colNum]))
                         {
-                            // Convert.ToSingle uses the current culture, so the decimal separator
-                            // depends on the device locale.
-                            value = Convert.ToSingle(this.csvTable[rowNum][colNum]);
+                            value = Convert.ToSingle(this.csvTable[rowNum][colNum], System.Globalization.CultureInfo.InvariantCulture);
                         }
                         fieldInfo.SetValue(newItemData, value);
                     }

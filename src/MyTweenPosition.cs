@@ -24,8 +24,6 @@ public class MyTweenPosition : MonoBehaviour
 
 	private bool isChangeSize;
 
-	private float sign;
-
 	private float value;
 
 	private Vector3 origin;
@@ -54,13 +52,13 @@ public class MyTweenPosition : MonoBehaviour
 		}
 		else if (this.isChangeSize)
 		{
-			if (Extensions.AlmostEquals(base.transform.localPosition, this.toPos, this.speed * Time.deltaTime * 5f))
+			Vector3 a = this.toPos - base.transform.localPosition;
+			if (a.magnitude <= this.speed * Time.deltaTime)
 			{
 				this.isChangeSize = false;
 			}
-			// Every axis moves by the same step along Vector3.one, so the end point is reached
-			// only when the difference from toPos is equal on all axes.
-			base.transform.localPosition += this.speed * this.sign * Time.deltaTime * Vector3.one;
+			// Steps at speed straight toward toPos; the last step lands on it.
+			base.transform.localPosition += this.isChangeSize ? this.speed * Time.deltaTime * a.normalized : a;
 		}
 	}
 
@@ -78,8 +76,6 @@ public class MyTweenPosition : MonoBehaviour
 		if (!this.isPingPong)
 		{
 			this.isChangeSize = true;
-			// Direction comes from comparing vector lengths, not per axis.
-			this.sign = ((base.transform.localPosition.magnitude > this.toPos.magnitude) ? -1f : 1f);
 		}
 	}
 }

@@ -205,14 +205,14 @@ public class SystemUIControl : MonoBehaviour {
         // Traditional Chinese, then Arabic, then English.
         m_lang = (MyLanguage)PlayerSaveData.s_PlayerData.Language.ToEnum<MyLanguage>(defLng);
         // The toggle order must match OnSetLangauge and the selection chain below. Slots 1 and 2
-        // show only in Chinese builds and slot 8 only in Middle East builds. Slot 0 shows in those
-        // builds but moves to the end of the list, and the other slots show only in the remaining
-        // builds.
+        // show only in Chinese builds and slot 8 only in Middle East builds. Slot 0 shows in every
+        // build, at the end of the list in those builds and first in the rest, and the other slots
+        // show only in the remaining builds.
         for (int i = 0; i < LangOptions.Length; i++) {
             if (i == 1 || i == 2) { LangOptions[i].transform.parent.gameObject.SetActive(isChineseVer); }
             else if (i == 8) { LangOptions[i].transform.parent.gameObject.SetActive(isArabic); }
             else if (i == 0) {
-                LangOptions[i].transform.parent.gameObject.SetActive(isArabic || isChineseVer);
+                LangOptions[i].transform.parent.gameObject.SetActive(true);
                 if (isArabic || isChineseVer) {
                     LangOptions[i].transform.parent.SetAsLastSibling();
                 } else {
@@ -499,8 +499,8 @@ public class SystemUIControl : MonoBehaviour {
 
     /// <summary>
     /// Sends the Facebook user ID to the server. ERROR_0011 means the ID is already bound, and the
-    /// player is asked whether to unbind it; declining logs out of Facebook. Any other failure also
-    /// logs out.
+    /// player is asked whether to unbind it; declining logs out of Facebook and ends the binding as
+    /// failed. Any other failure also logs out.
     /// </summary>
     private void OnBindFBAccount() {
         JSONObject data = new JSONObject();
@@ -513,6 +513,7 @@ public class SystemUIControl : MonoBehaviour {
                     }
                     else {
                         m_FB.Logout();
+                        OnBindingFinished(false);
                     }
                 });
             }
@@ -594,7 +595,7 @@ public class SystemUIControl : MonoBehaviour {
         m_ClauseStatementPage.SetActive(true);
         this.m_ClauseStatementContent.SetKey(77589);
         SiteButton.SetActive(PlayerSaveData.s_PlayerData.IsLinkInternet);
-
+        SiteDiscrimination = 1;
     }
     public void OnOpenCustomerServicePage() {
         m_MenuPage.SetActive(false);
@@ -605,8 +606,8 @@ public class SystemUIControl : MonoBehaviour {
         m_LanguagePage.SetActive(true);
     }
     public void OnOpenTermsOfServicePage() {
-        // SiteDiscrimination is set by OnSetClauseStatement: 1 opens the terms link and 2 opens
-        // the policy link. Any other value does nothing; it is 0 when the panel starts.
+        // SiteDiscrimination is set by OnSetClauseStatement and to 1 when the page opens: 1 opens
+        // the terms link and 2 opens the policy link. Any other value does nothing.
         if(SiteDiscrimination == 1) {
             Application.OpenURL(GetURLTerms);
         }

@@ -171,6 +171,22 @@ public class BookTests : World
     }
 
     [Fact]
+    public void BagUseButtonUsesTheSelectedItem()
+    {
+        Boot();
+        Hub.m_MyGameItemManager.AddGameItem(1001, 4);
+        BookUI book = BuildBook();
+        book.OpenBookPage();
+        book.OnClickBagsButton(true);
+        Click(Slots()[0]);
+        Click(m_Bag.m_useButton);
+        Host.Tick();
+        Assert.Equal("3", Assert.Single(Slots()).m_textNumber.text);
+        Click(Slots()[0]);
+        Assert.True(m_Bag.m_useButton.interactable && m_Bag.m_useImage.color == Color.white);
+    }
+
+    [Fact]
     public void ItemRulesApplyOnlyWhenAsked()
     {
         Boot();

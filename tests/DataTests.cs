@@ -31,6 +31,19 @@ public class DataTests : World
         Assert.Contains("\n", MyLocalization.Get(77591));
     }
 
+    [Fact]
+    public void TablesReadPointDecimalsOnACommaDevice()
+    {
+        System.Globalization.CultureInfo was = System.Globalization.CultureInfo.CurrentCulture;
+        try
+        {
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            Boot();
+            Assert.Equal(0.95f, AbilityStaticData.s_AbilityMap[1].HitRate);
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = was; }
+    }
+
     // Columns no class has are skipped; HP is empty in the first row, ID 7 comes twice.
     const string Table = "ID,Name,Character,Description,Skilllist,Default,HP,AddTime,Reciprocal,Extra\n"
         + "7,\"Sal, the\nBrave\",\"Sal, the\nBrave\",first,101#102,0,,0.5,,x\n"
@@ -76,7 +89,7 @@ public class DataTests : World
         Assert.Equal("Arabic", MyLocalization.m_FungusLocalization.ActiveLanguage);
         Assert.Equal("changed", MyLocalization.s_LocalizationMap[77630].English);
         data.InitAllStaticData();
-        Assert.Equal("هل تريد الخروج من اللعبة؟", MyLocalization.Get(77630));
+        Assert.Equal("؟ةبعللا نم جورخلا ديرت له", MyLocalization.Get(77630));
         Assert.Equal("Exit the game?", MyLocalization.s_LocalizationMap[77630].English);
         Assert.False(StageStaticData.s_StageMap.ContainsKey(120004));
         Assert.Equal(8, DramaStaticData.s_DramaMap.Count);

@@ -114,7 +114,7 @@ public class SettingsTests : World
         Save.IsMiddleEastVer = false;
         Save.Language = "French";
         t = F<Toggle[]>(Panel(null), "LangOptions");
-        Assert.Equal(new[] { 3, 4, 5, 6, 7, 9, 10, 11 }, Shown(t));
+        Assert.Equal(new[] { 0, 3, 4, 5, 6, 7, 9, 10, 11 }, Shown(t));
         Assert.True(t[5].isOn && !t[0].isOn);
         Assert.Equal(0, t[0].transform.parent.GetSiblingIndex());
     }
@@ -134,10 +134,6 @@ public class SettingsTests : World
         Assert.True(main.IsUseKeyboard);
         Click(F<Toggle>(ui, "m_KeyboardToggle"));
         Assert.False(main.IsUseKeyboard);
-        Click(F<Toggle>(ui, "m_FastToggle"));
-        Assert.Equal(2.5f, Time.timeScale);
-        Click(F<Toggle>(ui, "m_FastToggle"));
-        Assert.Equal(1f, Time.timeScale);
         Click(F<Toggle>(ui, "m_SoundToggle"));
         Assert.True(Save.IsMute && AudioListener.volume == 0f);
         Click(F<Toggle>(ui, "m_SoundToggle"));
@@ -151,6 +147,18 @@ public class SettingsTests : World
         Assert.Empty(fps.m_Text.text);
         Click(F<Toggle>(ui, "m_TestModeToggle"));
         Assert.True(Save.IsTestMode);
+        ui.SetActive(true);
+        Click(F<Toggle>(ui, "m_FastToggle"));
+        ui.SetActive(false);
+        Assert.Equal(2.5f, Time.timeScale);
+        ui.SetActive(true);
+        Hub.m_GameManagerControl.OnPauseGame();
+        ui.SetActive(false);
+        Assert.Equal(2.5f, Time.timeScale);
+        ui.SetActive(true);
+        Click(F<Toggle>(ui, "m_FastToggle"));
+        ui.SetActive(false);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -269,6 +277,7 @@ public class SettingsTests : World
         Assert.Equal(MyLocalization.Get(75030), Msg());
         MsgControlUI.s_MsgControlUI.OnBtnNo();
         Assert.True(!FB.IsLoggedIn && Save.FBUserID == string.Empty && !Save.IsBindFB);
+        Assert.True(!gm.IsGamePause && gm.m_MainUI.IsUiEnable);
         ui.OnBtnFB();
         Assert.Equal(MyLocalization.Get(75030), Msg());
         MyAPIManager.s_MyAPIManager.Call(false, "Unbind_fb_user_id", null, "fb42");
@@ -278,6 +287,12 @@ public class SettingsTests : World
         Assert.False(FB.IsLoggedIn || Save.IsBindFB);
         MsgControlUI.s_MsgControlUI.OnBtnYes();
         Assert.False(gm.IsGamePause);
+        FB.StandInUserId = null;
+        ui.OnBtnFB();
+        Assert.Equal(MyLocalization.Get(77632), Msg());
+        MsgControlUI.s_MsgControlUI.OnBtnYes();
+        Assert.True(!gm.IsGamePause && gm.m_MainUI.IsUiEnable);
+        FB.StandInUserId = "fb42";
         m_Server.Stop();
         ui.OnBtnFB();
         Assert.Equal(MyLocalization.Get(77632), Msg());
@@ -306,8 +321,6 @@ public class SettingsTests : World
         Assert.True(!On(ui, "m_SynopsisPage") && On(ui, "m_MenuPage") && On(ui, "IntroButtons"));
         ui.OnOpenClauseStatementPage();
         Assert.True(clause.key == 77589 && ui.SiteButton.activeSelf);
-        ui.OnOpenTermsOfServicePage();
-        ui.OnSetClauseStatement(1);
         ui.OnOpenTermsOfServicePage();
         Host.Identifier = "com.studio.zalnonia";
         ui.OnSetClauseStatement(2);

@@ -14,6 +14,8 @@ public class TextTests : World
 
     static MyLocalization Row(int key) { return MyLocalization.s_LocalizationMap[key]; }
 
+    static string Rev(string s) { char[] c = s.ToCharArray(); Array.Reverse(c); return new string(c); }
+
     static Text Label(GameObject root, int key, float width, TextAnchor anchor)
     {
         Text text = NewText(root, "Label" + key, width);
@@ -31,14 +33,14 @@ public class TextTests : World
         GameObject root = new GameObject("Labels");
         root.SetActive(false);
         Text a = Label(root, 77630, 300f, TextAnchor.MiddleLeft);
-        Text b = Label(root, 77630, 70f, TextAnchor.UpperLeft);
+        Text b = Label(root, 77652, 70f, TextAnchor.UpperLeft);
         b.gameObject.AddComponent<ContentSizeFitter>();
         Text c = Label(root, 12345, 300f, TextAnchor.MiddleCenter);
         Text d = Label(root, 0, 300f, TextAnchor.MiddleLeft);
         Font font = a.font;
         root.SetActive(true);
         Host.Tick();
-        Assert.Equal(new[] { "Exit the game?", "Exit the game?", "12345", "as set" }, new[] { a.text, b.text, c.text, d.text });
+        Assert.Equal(new[] { "Exit the game?", Row(77652).English, "12345", "as set" }, new[] { a.text, b.text, c.text, d.text });
 
         ui.OnSetLangauge(1);
         Assert.Equal(Row(77630).TraditionalChinese, a.text);
@@ -49,12 +51,15 @@ public class TextTests : World
         ui.OnSetLangauge(8);
         string s = Row(77630).Arabic;
         Assert.Equal(WriterMode.RTL, MyLocalization.NowWriteMode);
-        Assert.Equal(s, a.text);
+        Assert.Equal(Rev(s), a.text);
         Assert.Equal((TextAnchor.MiddleRight, TextAnchor.UpperRight, TextAnchor.MiddleCenter), (a.alignment, b.alignment, c.alignment));
-        Assert.Equal(s.Substring(17) + NL + s.Substring(7, 10) + NL + s.Substring(0, 7), b.text);
+        // Each line reads right to left, the sentence's beginning on the top line.
+        string[] lines = b.text.Split(NL);
+        Assert.True(lines.Length > 2);
+        Assert.Equal(Row(77652).Arabic, string.Concat(lines.Select(Rev)));
         Assert.True(a.font == font);
-        b.rectTransform.sizeDelta = new Vector2(300f, 60f);
-        Assert.Equal(s, b.text);
+        b.rectTransform.sizeDelta = new Vector2(1000f, 60f);
+        Assert.Equal(Rev(Row(77652).Arabic), b.text);
 
         ui.OnSetLangauge(0);
         Assert.Equal(("Exit the game?", "12345", "as set"), (a.text, c.text, d.text));
@@ -62,6 +67,31 @@ public class TextTests : World
         Assert.Equal(WriterMode.LTR, MyLocalization.NowWriteMode);
         Assert.True(a.font == font);
         Assert.Equal((TextAnchor.MiddleLeft, TextAnchor.UpperLeft), (a.alignment, b.alignment));
+    }
+
+    [Fact]
+    public void FrenchThenEnglishShowOnLabelsAndInTheExitPrompt()
+    {
+        Boot();
+        SystemUIControl ui = SettingsTests.Panel(null);
+        GameObject root = new GameObject("Labels");
+        root.SetActive(false);
+        int[] keys = { 77569, 77630, 77652 };
+        Text[] labels = keys.Select(k => Label(root, k, 300f, TextAnchor.MiddleLeft)).ToArray();
+        root.SetActive(true);
+        Host.Tick();
+        foreach (int slot in new[] { 5, 0 })
+        {
+            ui.OnSetLangauge(slot);
+            Func<int, string> text = k => slot == 5 ? Row(k).French : Row(k).English;
+            Assert.Equal(keys.Select(text), labels.Select(l => l.text));
+            Assert.All(labels, l => Assert.NotEmpty(l.text));
+            Host.PressKey(KeyCode.Escape);
+            Host.Tick();
+            Host.ReleaseKey(KeyCode.Escape);
+            Assert.Equal(text(77630), SettingsTests.Msg());
+            MsgControlUI.s_MsgControlUI.OnBtnNo();
+        }
     }
 
     static BubbleTalkUI Bubble(float width)
@@ -123,7 +153,8 @@ public class TextTests : World
         bubble.StartWriter();
         float took;
         List<string> seen = Reveal(bubble.m_TalkContent, out took);
-        string first = s.Substring(7), second = s.Substring(0, 7);
+        // The sentence's beginning is the top line, each line typed from its right end.
+        string first = Rev(s.Substring(0, 8)), second = Rev(s.Substring(8));
         Assert.Equal(TextAnchor.UpperRight, bubble.m_TalkContent.alignment);
         Assert.Equal(Hide + first.Substring(0, first.Length - 1) + End + first.Substring(first.Length - 1), seen[1]);
         Assert.Contains(Hide + End + first, seen);

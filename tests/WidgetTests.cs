@@ -33,9 +33,9 @@ public class WidgetTests : World
     [Fact]
     public void ButtonCDDrainsFillOrFadesAndEnds()
     {
+        NewButtonCD("Skill1", Image.Type.Filled);
         ButtonCD filled = NewButtonCD("Skill1", Image.Type.Filled);
         ButtonCD faded = NewButtonCD("Skill2", Image.Type.Simple);
-        NewButtonCD("Skill1", Image.Type.Filled);
         Host.Tick();
         Assert.Same(filled, ButtonCDManager.s_ButtonCDManager.GetButtonCD("Skill1"));
         Assert.False(filled.m_imageCD.gameObject.activeSelf);
@@ -59,6 +59,21 @@ public class WidgetTests : World
         Assert.True(ButtonCDManager.IsBtnCD("Skill2"));
         faded.PositiveCDTime();
         Assert.False(ButtonCDManager.IsBtnCD("Skill2") || faded.m_imageCD.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SkillCooldownWorksAfterARetry()
+    {
+        Boot();
+        EnterStage(120002);
+        GameManagerControl old = Hub.m_GameManagerControl;
+        old.OnRetry();
+        Assert.True(Host.RunUntil(() => Hub.m_GameManagerControl != old && Save.InGame));
+        ButtonCDManager.OnActiveBtnCD("Skill1", 1.5f);
+        Image mask = Hub.m_GameManagerControl.m_MainUI.m_SelectSkillUI.transform.Find("Skill1").GetComponent<ButtonCD>().m_imageCD;
+        Assert.True(mask.gameObject.activeSelf && ButtonCDManager.IsBtnCD("Skill1"));
+        Host.Run(1.6f);
+        Assert.False(mask.gameObject.activeSelf || ButtonCDManager.IsBtnCD("Skill1"));
     }
 
     [Fact]
@@ -235,7 +250,7 @@ public class WidgetTests : World
     {
         GameObject go = Inactive("Tween");
         MyTweenPosition pos = go.AddComponent<MyTweenPosition>();
-        pos.speed = 1f;
+        pos.speed = (float)System.Math.Sqrt(3);
         Player.Set(pos, "toPos", Vector3.one);
         MyTweenScale scale = go.AddComponent<MyTweenScale>();
         scale.speed = 1f;
@@ -254,6 +269,21 @@ public class WidgetTests : World
         Assert.True(go.transform.localScale.AlmostEquals(Vector3.one, 0.1f));
         Host.Run(0.5f);
         Assert.Equal(end, go.transform.localPosition);
+    }
+
+    [Fact]
+    public void MoveToGoesStraightToItsTargetAndStops()
+    {
+        GameObject go = Inactive("Tween");
+        MyTweenPosition pos = go.AddComponent<MyTweenPosition>();
+        pos.speed = 1f;
+        Player.Set(pos, "toPos", new Vector3(0f, 2f, 0f));
+        go.SetActive(true);
+        Host.Tick();
+        go.SetActive(false);
+        go.SetActive(true);
+        Host.Run(3f);
+        Assert.True(go.transform.localPosition.AlmostEquals(new Vector3(0f, 2f, 0f), Host.FrameTime));
     }
 
     private static ShowFPS NewShowFPS(bool log)

@@ -14,7 +14,7 @@ namespace StandIn
     /// <summary>
     /// Answers GET {Url}{api}?p0=..&amp;p1=.. with JSON text: get_store_price_info (the product list of
     /// GameServer/products.json), save_fb_user_id / Unbind_fb_user_id (bindings kept in memory per
-    /// server), verify_google_play_shop / verify_amazon_play_shop (always refused).
+    /// server; an empty id is refused), verify_google_play_shop / verify_amazon_play_shop (always refused).
     /// </summary>
     public class GameServer
     {
@@ -142,6 +142,8 @@ namespace StandIn
                     return new JsonObject { ["inapppurchase"] = m_Products.DeepClone() }.ToJsonString();
 
                 case "save_fb_user_id":
+                    if (string.IsNullOrEmpty(p0))
+                        return Error("ERROR_0012");     // no fb id: nobody logged in
                     if (!m_BoundFbIds.Add(p0))
                         return Error("ERROR_0011");     // already bound
                     return "true";

@@ -26,9 +26,8 @@ public class JSONObject
     }
 
     /// <summary>
-    /// Parses JSON text. Text that does not parse gives a null-typed object. maxDepth &gt; 0 cuts the
-    /// tree below that many levels (the cut levels kept as their JSON text in a string node when
-    /// storeExcessLevels is set); strict refuses comments and trailing commas.
+    /// Parses the whole JSON text (maxDepth and storeExcessLevels are not applied). Text that does
+    /// not parse gives a null-typed object; strict refuses comments and trailing commas.
     /// </summary>
     public JSONObject(string json, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
     {
@@ -43,7 +42,7 @@ public class JSONObject
         {
             using (JsonDocument doc = JsonDocument.Parse(json, options))
             {
-                Read(doc.RootElement, maxDepth, storeExcessLevels);
+                Read(doc.RootElement);
             }
         }
         catch (JsonException)
@@ -52,18 +51,8 @@ public class JSONObject
         }
     }
 
-    private void Read(JsonElement e, int depthLeft, bool storeExcessLevels)
+    private void Read(JsonElement e)
     {
-        bool container = e.ValueKind == JsonValueKind.Object || e.ValueKind == JsonValueKind.Array;
-        if (container && depthLeft == 0)
-        {
-            if (storeExcessLevels)
-            {
-                m_type = Type.STRING;
-                str = e.GetRawText();
-            }
-            return;
-        }
         switch (e.ValueKind)
         {
             case JsonValueKind.String:
@@ -83,7 +72,7 @@ public class JSONObject
                 m_type = Type.ARRAY;
                 list = new List<JSONObject>();
                 foreach (JsonElement item in e.EnumerateArray())
-                    list.Add(Child(item, depthLeft, storeExcessLevels));
+                    list.Add(Child(item));
                 break;
             case JsonValueKind.Object:
                 m_type = Type.OBJECT;
@@ -92,16 +81,16 @@ public class JSONObject
                 foreach (JsonProperty p in e.EnumerateObject())
                 {
                     m_keys.Add(p.Name);
-                    list.Add(Child(p.Value, depthLeft, storeExcessLevels));
+                    list.Add(Child(p.Value));
                 }
                 break;
         }
     }
 
-    private static JSONObject Child(JsonElement e, int depthLeft, bool storeExcessLevels)
+    private static JSONObject Child(JsonElement e)
     {
         JSONObject child = new JSONObject();
-        child.Read(e, depthLeft > 0 ? depthLeft - 1 : depthLeft, storeExcessLevels);
+        child.Read(e);
         return child;
     }
 

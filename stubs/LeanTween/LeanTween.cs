@@ -5,14 +5,9 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-    notUsed,
     linear,
-    easeOutQuad,
-    easeInQuad,
-    easeInOutQuad,
     once,
-    clamp,
-    pingPong
+    clamp
 }
 
 public class LeanTween : MonoBehaviour
@@ -129,7 +124,6 @@ public class LTDescr
     internal bool m_Started;
     internal bool m_Paused;
     internal bool m_Removed;
-    internal LeanTweenType m_Ease = LeanTweenType.linear;
     internal LeanTweenType m_LoopType = LeanTweenType.once;
     internal Action<float> m_OnUpdate;
     internal Action m_OnComplete;
@@ -149,7 +143,6 @@ public class LTDescr
 
     public LTDescr setEase(LeanTweenType easeType)
     {
-        m_Ease = easeType;
         return this;
     }
 

@@ -6,9 +6,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
         NonConsumable,
-        Subscription,
     }
 
     public enum PurchaseProcessingResult
@@ -31,9 +29,7 @@ namespace UnityEngine.Purchasing
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
         NoProductsAvailable,
-        AppNotKnown,
     }
 
     public interface IPurchasingModule

@@ -50,8 +50,6 @@ namespace UnityEngine.EventSystems
         // Enabled event systems in the order they were enabled; current is the first, as in Unity.
         private static readonly List<EventSystem> s_Systems = new List<EventSystem>();
 
-        private GameObject m_CurrentSelected;
-
         static EventSystem()
         {
             StandIn.Host.OnReset += () => s_Systems.Clear();
@@ -67,14 +65,8 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public GameObject currentSelectedGameObject
-        {
-            get { return m_CurrentSelected; }
-        }
-
         public void SetSelectedGameObject(GameObject selected)
         {
-            m_CurrentSelected = selected;
         }
 
         protected virtual void OnEnable()

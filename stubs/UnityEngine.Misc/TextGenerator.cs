@@ -18,23 +18,18 @@ namespace UnityEngine
 
     public struct TextGenerationSettings
     {
-        public Font font;
-        public Color color;
         public int fontSize;
-        public TextAnchor textAnchor;
         public Vector2 generationExtents;
     }
 
     public struct UICharInfo
     {
-        public Vector2 cursorPos;
         public float charWidth;
     }
 
-    // Fixed-width metrics: every character is fontSize * 0.5 wide, a newline 0 wide, a line fontSize
-    // high. Lines wrap at generationExtents.x after the last space of the line where there is one,
-    // else inside the word; spaces never start a line. Positions are from the top-left, y downward
-    // negative, whatever the anchor.
+    // Fixed-width metrics: every character is fontSize * 0.5 wide, a newline 0 wide. Lines wrap at
+    // generationExtents.x after the last space of the line where there is one, else inside the word;
+    // spaces never start a line.
     public class TextGenerator
     {
         private readonly List<UICharInfo> m_Chars = new List<UICharInfo>();
@@ -42,8 +37,6 @@ namespace UnityEngine
         private Rect m_RectExtents;
 
         public int lineCount { get { return m_LineCount; } }
-
-        public int characterCount { get { return m_Chars.Count; } }
 
         public Rect rectExtents { get { return m_RectExtents; } }
 
@@ -56,7 +49,6 @@ namespace UnityEngine
         {
             if (str == null) str = string.Empty;
             float charW = settings.fontSize * 0.5f;
-            float lineH = settings.fontSize;
             float maxW = settings.generationExtents.x;
 
             UICharInfo[] chars = new UICharInfo[str.Length];
@@ -70,7 +62,6 @@ namespace UnityEngine
                 char c = str[i];
                 if (c == '\n')
                 {
-                    chars[i].cursorPos = new Vector2(x, -line * lineH);
                     chars[i].charWidth = 0f;
                     line++;
                     x = 0f;
@@ -86,13 +77,11 @@ namespace UnityEngine
                     int from = lastSpace >= lineStart ? lastSpace + 1 : i;
                     for (int j = from; j < i; j++)
                     {
-                        chars[j].cursorPos = new Vector2(x, -line * lineH);
                         x += chars[j].charWidth;
                     }
                     lineStart = from;
                     lastSpace = -1;
                 }
-                chars[i].cursorPos = new Vector2(x, -line * lineH);
                 chars[i].charWidth = charW;
                 x += charW;
                 if (c == ' ') lastSpace = i;

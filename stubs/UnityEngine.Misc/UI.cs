@@ -36,10 +36,7 @@ namespace UnityEngine.UI
         public TextGenerationSettings GetGenerationSettings(Vector2 extents)
         {
             TextGenerationSettings settings = new TextGenerationSettings();
-            settings.font = font;
-            settings.color = color;
             settings.fontSize = fontSize;
-            settings.textAnchor = alignment;
             settings.generationExtents = extents;
             return settings;
         }
@@ -50,8 +47,6 @@ namespace UnityEngine.UI
         public enum Type
         {
             Simple,
-            Sliced,
-            Tiled,
             Filled
         }
 

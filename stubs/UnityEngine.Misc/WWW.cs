@@ -49,8 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public string url { get { return m_Url; } }
-
         public bool isDone { get { return m_IsDone; } }
 
         public float progress { get { return m_Progress; } }
@@ -61,12 +59,6 @@ namespace UnityEngine
         public string error
         {
             get { return m_Error; }
-        }
-
-        // Empty until done (a file:// read is waited for, as Unity does).
-        public byte[] bytes
-        {
-            get { return WaitIfPossible() ? m_Bytes : new byte[0]; }
         }
 
         public string text
@@ -230,11 +222,6 @@ namespace UnityEngine
                 return asset;
             }
             return null;
-        }
-
-        public T LoadAsset<T>(string name) where T : Object
-        {
-            return LoadAsset(name) as T;
         }
 
         // true also destroys the assets loaded from it. The bundle itself is destroyed either way.

@@ -13,8 +13,6 @@ namespace UnityEngine
         private static Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         internal static string[] s_JoystickNames = new string[0];
 
-        public static Vector3 mousePosition;
-
         internal static void Queue(string control, bool pressed)
         {
             s_Pending.Add(new KeyValuePair<string, bool>(control, pressed));
@@ -45,7 +43,6 @@ namespace UnityEngine
             s_Pending.Clear();
             s_Axes.Clear();
             s_JoystickNames = new string[0];
-            mousePosition = Vector3.zero;
         }
 
         private static string Key(KeyCode key) { return "key:" + key; }
@@ -66,14 +63,9 @@ namespace UnityEngine
             return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
         }
 
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-
         public static bool GetMouseButton(int button) { return s_Held.Contains(Mouse(button)); }
-        public static bool GetMouseButtonDown(int button) { return s_Down.Contains(Mouse(button)); }
-        public static bool GetMouseButtonUp(int button) { return s_Up.Contains(Mouse(button)); }
 
         public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
         public static string[] GetJoystickNames() { return (string[])s_JoystickNames.Clone(); }
     }
