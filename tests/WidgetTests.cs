@@ -250,8 +250,8 @@ public class WidgetTests : World
     {
         GameObject go = Inactive("Tween");
         MyTweenPosition pos = go.AddComponent<MyTweenPosition>();
-        pos.speed = (float)System.Math.Sqrt(3);
-        Player.Set(pos, "toPos", Vector3.one);
+        pos.speed = 1f;
+        Player.Set(pos, "toPos", new Vector3(0f, 2f, 0f));
         MyTweenScale scale = go.AddComponent<MyTweenScale>();
         scale.speed = 1f;
         go.transform.localScale = new Vector3(2f, 2f, 2f);
@@ -261,29 +261,15 @@ public class WidgetTests : World
         go.SetActive(false);
         go.SetActive(true);
         Host.Run(0.5f);
-        Assert.Equal(0.5f, go.transform.localPosition.x, 2);
+        Assert.Equal(0.5f, go.transform.localPosition.y, 2);
         Assert.Equal(1.5f, go.transform.localScale.x, 2);
         Host.Run(1f);
-        Vector3 end = go.transform.localPosition;
-        Assert.True(end.AlmostEquals(Vector3.one, 0.1f));
         Assert.True(go.transform.localScale.AlmostEquals(Vector3.one, 0.1f));
+        Host.Run(1f);
+        Vector3 end = go.transform.localPosition;
+        Assert.True(end.AlmostEquals(new Vector3(0f, 2f, 0f), Host.FrameTime));
         Host.Run(0.5f);
         Assert.Equal(end, go.transform.localPosition);
-    }
-
-    [Fact]
-    public void MoveToGoesStraightToItsTargetAndStops()
-    {
-        GameObject go = Inactive("Tween");
-        MyTweenPosition pos = go.AddComponent<MyTweenPosition>();
-        pos.speed = 1f;
-        Player.Set(pos, "toPos", new Vector3(0f, 2f, 0f));
-        go.SetActive(true);
-        Host.Tick();
-        go.SetActive(false);
-        go.SetActive(true);
-        Host.Run(3f);
-        Assert.True(go.transform.localPosition.AlmostEquals(new Vector3(0f, 2f, 0f), Host.FrameTime));
     }
 
     private static ShowFPS NewShowFPS(bool log)
