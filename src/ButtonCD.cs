@@ -96,7 +96,6 @@ public class ButtonCD : MonoBehaviour
 	/// </summary>
 	public void PositiveCDTime ()
 	{
-		m_fCDTime = 0;
 		m_imageCD.gameObject.SetActive(false);
 		m_imageCD.fillAmount = 0;
 		m_isCD = false;

@@ -67,7 +67,7 @@ public class LocalizeUI : MonoBehaviour
     {
         if (IsFitterSize)
         {
-            SetText();
+            OnLocalize();
         }
     }
 
@@ -106,7 +106,8 @@ public class LocalizeUI : MonoBehaviour
                     {
                         //累加此行寬
                         charwidth += chars[c].charWidth;
-                        if (charwidth > textGen.rectExtents.width)
+                        // A character wider than the rect stays alone on its line.
+                        if (charwidth > textGen.rectExtents.width && charwidth > chars[c].charWidth)
                         {
                             //讓他切換新的一行
                             charwidth = 0;

@@ -144,12 +144,12 @@ public class MyInputSetup : MonoBehaviour
 		// light trigger touch does not count as pressed.
 		this.isDPAD_U = (Input.GetAxis("DPAD_U2D") > 0.5f);
 		this.isDPAD_D = (Input.GetAxis("DPAD_U2D") < -0.5f);
+		// A trigger between 0 and 0.5 counts as released, and so does 0 right after a frame
+		// pressed past 0.5.
+		this.isReleaseLT = (Input.GetAxis("LT") <= 0.5f && (Input.GetAxis("LT") > 0f || this.isPressLT));
 		this.isPressLT = (Input.GetAxis("LT") > 0.5f);
-		// A trigger between 0 and 0.5 counts as released; at exactly 0 neither press nor release
-		// is reported, so the virtual button keeps its last state.
-		this.isReleaseLT = (Input.GetAxis("LT") > 0f && Input.GetAxis("LT") <= 0.5f);
+		this.isReleaseRT = (Input.GetAxis("RT") <= 0.5f && (Input.GetAxis("RT") > 0f || this.isPressRT));
 		this.isPressRT = (Input.GetAxis("RT") > 0.5f);
-		this.isReleaseRT = (Input.GetAxis("RT") > 0f && Input.GetAxis("RT") <= 0.5f);
 		// Editor arrow keys take priority over the stick in this else-if chain, so in the editor a
 		// stick change in the same frame as a key change is ignored.
 		if (Input.GetKeyDown(KeyCode.LeftArrow) && this.isEditor)
@@ -164,7 +164,7 @@ public class MyInputSetup : MonoBehaviour
 		{
 			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown("AxisLeft");
 		}
-		else if (this.horizontal_L >= -0.5f && this.horizontal_L < 0f && this.isAxisLeft)
+		else if (this.horizontal_L >= -0.5f && this.isAxisLeft && !(this.isEditor && Input.GetKey(KeyCode.LeftArrow)))
 		{
 			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp("AxisLeft");
 		}
@@ -180,7 +180,7 @@ public class MyInputSetup : MonoBehaviour
 		{
 			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown("AxisRight");
 		}
-		else if (this.horizontal_L <= 0.5f && this.horizontal_L > 0f && this.isAxisRight)
+		else if (this.horizontal_L <= 0.5f && this.isAxisRight && !(this.isEditor && Input.GetKey(KeyCode.RightArrow)))
 		{
 			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp("AxisRight");
 		}

@@ -32,6 +32,8 @@ public class MyTweenPosition : MonoBehaviour
 	{
 		this.origin = base.transform.localPosition;
 		this.isInit = true;
+		// The first OnEnable comes before Start, so the tween starts here.
+		this.OnEnable();
 	}
 
 	private void Update()

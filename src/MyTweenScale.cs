@@ -34,6 +34,8 @@ public class MyTweenScale : MonoBehaviour
 	{
 		this.origin = base.transform.localScale;
 		this.isInit = true;
+		// The first OnEnable comes before Start, so the tween starts here.
+		this.OnEnable();
 	}
 
 	private void Update()
@@ -52,13 +54,13 @@ public class MyTweenScale : MonoBehaviour
 		else if (this.isChangeSize)
 		{
 			// The tolerance grows with the step size so a frame's step cannot jump past the
-			// target.
+			// target; within it the scale lands on the target.
 			if (Extensions.AlmostEquals(base.transform.localScale, this.toSize, this.speed * Time.deltaTime * 5f))
 			{
 				this.isChangeSize = false;
 			}
 			// Scales all axes equally, so it suits uniform scales only.
-			base.transform.localScale += this.speed * this.sign * Time.deltaTime * Vector3.one;
+			base.transform.localScale = this.isChangeSize ? base.transform.localScale + this.speed * this.sign * Time.deltaTime * Vector3.one : this.toSize;
 		}
 	}
 

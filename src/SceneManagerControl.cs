@@ -568,7 +568,7 @@ public class SceneManagerControl : MonoBehaviour
         m_CanvasStartPageUI.gameObject.SetActive(true);
 
         themeBGM.volume = 0f;
-        themeBGM.volume = Mathf.Lerp(themeBGM.volume, 1f, Time.deltaTime * themeBGMFadeSpeed);
+        LeanTween.value(gameObject, 0f, 1f, 1f / themeBGMFadeSpeed).setOnUpdate((float obj) => { themeBGM.volume = obj; });
 
         LeanTween.value(gameObject, 0f, 1f, 0.7f).setLoopOnce().setEase(LeanTweenType.linear).setOnUpdate(
         (float obj) =>

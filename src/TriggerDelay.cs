@@ -65,6 +65,7 @@ public class TriggerDelay : MonoBehaviour
 
 	public void OnOpenTriggerDelay(float time)
 	{
+		this.fDelay = time;
 		base.enabled = true;
 		base.gameObject.SetActive(true);
 		// isOpen must be set before OnSetTrigger, which resets the timer and disables the collider

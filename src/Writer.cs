@@ -99,7 +99,8 @@ public class Writer : MonoBehaviour
                     for (int j = lastIndex; j >= 0; j--)
                     {
                         charWidth = charWidth + tter[j].charWidth;
-                        if (charWidth > textGenerator.rectExtents.width)
+                        // A character wider than the rect stays alone on its line.
+                        if (charWidth > textGenerator.rectExtents.width && charWidth > tter[j].charWidth)
                         {
                             charWidth = 0;
                             j = j + 1;

@@ -39,7 +39,8 @@ public class InputTests : World
         Axis("RT", 0.8f);
         Assert.True(Held("LimitBreak"));
         Axis("RT", 0f);
-        Assert.True(Held("LimitBreak"));
+        Assert.False(Held("LimitBreak"));
+        Axis("RT", 0.8f);
         Axis("RT", 0.3f);
         Assert.False(Held("LimitBreak"));
         Axis("LT", 0.8f);
@@ -58,6 +59,8 @@ public class InputTests : World
         Assert.False(Held("AxisRight"));
         Axis("AxisX", -0.8f);
         Assert.True(Held("AxisLeft"));
+        Axis("AxisX", 0f);
+        Assert.False(Held("AxisLeft"));
     }
 
     [Fact]

@@ -37,6 +37,7 @@ public class TextTests : World
         b.gameObject.AddComponent<ContentSizeFitter>();
         Text c = Label(root, 12345, 300f, TextAnchor.MiddleCenter);
         Text d = Label(root, 0, 300f, TextAnchor.MiddleLeft);
+        d.gameObject.AddComponent<ContentSizeFitter>();
         Font font = a.font;
         root.SetActive(true);
         Host.Tick();
@@ -60,6 +61,11 @@ public class TextTests : World
         Assert.True(a.font == font);
         b.rectTransform.sizeDelta = new Vector2(1000f, 60f);
         Assert.Equal(Rev(Row(77652).Arabic), b.text);
+        // Narrower than one character: one character a line.
+        b.rectTransform.sizeDelta = new Vector2(5f, 60f);
+        Assert.Equal(Row(77652).Arabic.Length, b.text.Split(NL).Length);
+        d.rectTransform.sizeDelta = new Vector2(200f, 60f);
+        Assert.Equal("as set", d.text);
 
         ui.OnSetLangauge(0);
         Assert.Equal(("Exit the game?", "12345", "as set"), (a.text, c.text, d.text));
@@ -160,6 +166,11 @@ public class TextTests : World
         Assert.Contains(Hide + End + first, seen);
         Assert.Equal(first + NL + Hide + second + End, seen[first.Length + 1]);
         Assert.Equal(first + NL + Hide + End + second, seen.Last());
+
+        bubble = Bubble(5f);
+        bubble.SetContent(600001);
+        bubble.StartWriter();
+        Assert.Equal(string.Join(NL, s.Select(ch => ch.ToString())).Insert((s.Length - 1) * (NL.Length + 1), Hide + End), Reveal(bubble.m_TalkContent, out took).Last());
     }
 
     [Fact]

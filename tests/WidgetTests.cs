@@ -59,6 +59,9 @@ public class WidgetTests : World
         Assert.True(ButtonCDManager.IsBtnCD("Skill2"));
         faded.PositiveCDTime();
         Assert.False(ButtonCDManager.IsBtnCD("Skill2") || faded.m_imageCD.gameObject.activeSelf);
+        ButtonCDManager.OnActiveBtnCD("Skill2");
+        Host.Run(1.5f);
+        Assert.True(ButtonCDManager.IsBtnCD("Skill2"));
     }
 
     [Fact]
@@ -255,10 +258,6 @@ public class WidgetTests : World
         MyTweenScale scale = go.AddComponent<MyTweenScale>();
         scale.speed = 1f;
         go.transform.localScale = new Vector3(2f, 2f, 2f);
-        go.SetActive(true);
-        Host.Run(0.5f);
-        Assert.Equal(Vector3.zero, go.transform.localPosition);
-        go.SetActive(false);
         go.SetActive(true);
         Host.Run(0.5f);
         Assert.Equal(0.5f, go.transform.localPosition.y, 2);
