@@ -568,7 +568,12 @@ public class SceneManagerControl : MonoBehaviour
         m_CanvasStartPageUI.gameObject.SetActive(true);
 
         themeBGM.volume = 0f;
-        LeanTween.value(gameObject, 0f, 1f, 1f / themeBGMFadeSpeed).setOnUpdate((float obj) => { themeBGM.volume = obj; });
+        LeanTween.value(gameObject, 0f, 1f, 1f / themeBGMFadeSpeed).setLoopOnce().setEase(LeanTweenType.linear).setOnUpdate(
+        (float obj) =>
+        {
+            themeBGM.volume = obj;
+        }
+        );
 
         LeanTween.value(gameObject, 0f, 1f, 0.7f).setLoopOnce().setEase(LeanTweenType.linear).setOnUpdate(
         (float obj) =>

@@ -170,7 +170,8 @@ public class TextTests : World
         bubble = Bubble(5f);
         bubble.SetContent(600001);
         bubble.StartWriter();
-        Assert.Equal(string.Join(NL, s.Select(ch => ch.ToString())).Insert((s.Length - 1) * (NL.Length + 1), Hide + End), Reveal(bubble.m_TalkContent, out took).Last());
+        string upper = string.Join(NL, s.Take(s.Length - 1).Select(ch => ch.ToString()));
+        Assert.Equal(upper + NL + Hide + End + s.Last(), Reveal(bubble.m_TalkContent, out took).Last());
     }
 
     [Fact]
