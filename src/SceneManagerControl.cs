@@ -7,8 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using Sys = System;
-
 using UnityEngine.Events;
 
 // 場景、頁面管理
@@ -254,7 +252,7 @@ public class SceneManagerControl : MonoBehaviour
         var stageID = PlayerSaveData.s_PlayerData.NowChapterID;
         
         // 每次載入關卡 重新記錄章節
-        m_NowChapter = StageStaticData.s_StageMap[(int)stageID].Chapter;
+        m_NowChapter = StageStaticData.s_StageMap[stageID].Chapter;
 
         IsFreeTrialStage = false;
         StartCoroutine(ILoadScene(stageID, isRe));
@@ -535,18 +533,16 @@ public class SceneManagerControl : MonoBehaviour
 
     public float themeBGMFadeSpeed = 3f;
     public AudioSource themeBGM;
-    static Sys.Action<float> aep;
-    static Sys.Action<float> aeq;
     private void OnFadeOutSound(float time = 0.5f)
     {
         if (PlayerSaveData.s_PlayerData.IsMute) return;
 
         LeanTween.value(gameObject, 1f, 0f, time).setLoopOnce().setEase(LeanTweenType.linear).setOnUpdate(
-    aep ?? (aep = (float obj) =>
-    {
-        AudioListener.volume = obj;
-    }
-    ));
+        (float obj) =>
+        {
+            AudioListener.volume = obj;
+        }
+        );
         MyGameTools.ShowLog("LoadScene: Sound FadeOut");
     }
     private void OnFadeInSound(float time = 0.5f)
@@ -554,11 +550,11 @@ public class SceneManagerControl : MonoBehaviour
         if (PlayerSaveData.s_PlayerData.IsMute) return;
 
         LeanTween.value(gameObject, 0f, 1f, time).setLoopOnce().setEase(LeanTweenType.linear).setOnUpdate(
-        aeq ?? (aeq = (float obj) =>
+        (float obj) =>
         {
             AudioListener.volume = obj;
         }
-        ));
+        );
         MyGameTools.ShowLog("LoadScene: Sound FadeIn");
     }
 
@@ -733,7 +729,6 @@ public class SceneManagerControl : MonoBehaviour
 
         bool assetBundleSucceed = false;
         float timer = 0f;
-        float max_timer = 100f;
 
         do
         {
@@ -749,7 +744,7 @@ public class SceneManagerControl : MonoBehaviour
 
             float progressOfScenes = DownloadManager.Instance.ProgressOfBundles(assetBundles.ToArray());
             timer = Mathf.Lerp(timer, progressOfScenes, progressOfScenes);
-            m_StartPageText.text = (timer * max_timer).ToString("#0") + "%";
+            m_StartPageText.text = (timer * 100).ToString("#0") + "%";
             yield return null;
 
         } while (!assetBundleSucceed);
