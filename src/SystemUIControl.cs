@@ -203,7 +203,7 @@ public class SystemUIControl : MonoBehaviour {
 
         // If the saved language string does not parse, the fallback is chosen by build:
         // Traditional Chinese, then Arabic, then English.
-        m_lang = (MyLanguage)PlayerSaveData.s_PlayerData.Language.ToEnum<MyLanguage>(defLng);
+        m_lang = PlayerSaveData.s_PlayerData.Language.ToEnum<MyLanguage>(defLng);
         // The toggle order must match OnSetLangauge and the selection chain below. Slots 1 and 2
         // show only in Chinese builds and slot 8 only in Middle East builds. Slot 0 shows in every
         // build, at the end of the list in those builds and first in the rest, and the other slots
@@ -300,9 +300,9 @@ public class SystemUIControl : MonoBehaviour {
     public void OnModifySound() {
         // The toggle means sound on, so it is inverted to get the mute flag. Volume goes to 0 when
         // muted and 1 when not.
-        bool isOn = !m_SoundToggle.isOn;
-        PlayerSaveData.s_PlayerData.IsMute = isOn;
-        AudioListener.volume = isOn ? 0f : 1f;
+        bool isMute = !m_SoundToggle.isOn;
+        PlayerSaveData.s_PlayerData.IsMute = isMute;
+        AudioListener.volume = isMute ? 0f : 1f;
     }
 
     public void OnModifyKeyboard() {
@@ -381,7 +381,7 @@ public class SystemUIControl : MonoBehaviour {
         List<int> taskIDs = new List<int>();
         // Throws if the current chapter ID is missing from the stage map. Chapters outside 1 to 6
         // complete no tasks but still jump.
-        int chapter = StageStaticData.s_StageMap[(int)PlayerSaveData.s_PlayerData.NowChapterID].Chapter;
+        int chapter = StageStaticData.s_StageMap[PlayerSaveData.s_PlayerData.NowChapterID].Chapter;
         if (!isJumped) {
             #region Switch task to complete prepare to jump
             if (chapter == 1) {
@@ -495,16 +495,12 @@ public class SystemUIControl : MonoBehaviour {
         }
     }
 
-    static System.Action<bool> ais;
-
     /// <summary>
     /// Sends the Facebook user ID to the server. ERROR_0011 means the ID is already bound, and the
     /// player is asked whether to unbind it; declining logs out of Facebook and ends the binding as
     /// failed. Any other failure also logs out.
     /// </summary>
     private void OnBindFBAccount() {
-        JSONObject data = new JSONObject();
-        data.AddField("fb_user_id", PlayerSaveData.s_PlayerData.FBUserID);
         MyAPIManager.s_MyAPIManager.Call(true, "save_fb_user_id", (obj) => {
             if (obj.HasField("error") && obj.GetField("error").str == "ERROR_0011") {   // repeated, ask to unbind
                 MsgControlUI.s_MsgControlUI.setMsg("75030", true, (b) => {
@@ -533,8 +529,6 @@ public class SystemUIControl : MonoBehaviour {
     }
 
     private void OnUnbindFB() {
-        JSONObject data = new JSONObject();
-        data.AddField("fb_user_id", PlayerSaveData.s_PlayerData.FBUserID);
         MyAPIManager.s_MyAPIManager.Call(true, "Unbind_fb_user_id", (obj) => {
             // ERROR_0013 means the server has no record to unbind.
             if (obj.HasField("error") && obj.GetField("error").str == "ERROR_0013") {       // no such record, should not exist
@@ -713,11 +707,11 @@ public class SystemUIControl : MonoBehaviour {
     }
 
     private void OnEventSysSelectOption(GameObject parent) {
-        FirstOptionTool firstOptool = parent.GetComponent<FirstOptionTool>();
-        if (firstOptool == null) {
+        FirstOptionTool firstOptionTool = parent.GetComponent<FirstOptionTool>();
+        if (firstOptionTool == null) {
             return;
         }
-        EventSystem.current.SetSelectedGameObject(firstOptool.firstOption);
+        EventSystem.current.SetSelectedGameObject(firstOptionTool.firstOption);
     }
 
     public void OnSetLangauge(int index) {
