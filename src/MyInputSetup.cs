@@ -322,44 +322,41 @@ public class MyInputSetup : MonoBehaviour
 		}
 		// Skill slots 1–3 map to X, Y and B; the handler name is the virtual button itself, and an
 		// empty name means the slot has no skill, so the press is ignored.
-		string text = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(1);
-		if (text == string.Empty)
+		string skillButton1 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(1);
+		if (skillButton1 == string.Empty)
 		{
-			text = string.Empty;
 		}
 		else if (Input.GetButtonDown("X"))
 		{
-			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown(text);
+			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown(skillButton1);
 		}
 		else if (Input.GetButtonUp("X"))
 		{
-			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp(text);
+			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp(skillButton1);
 		}
-		string text2 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(2);
-		if (text2 == string.Empty)
+		string skillButton2 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(2);
+		if (skillButton2 == string.Empty)
 		{
-			text2 = string.Empty;
 		}
 		else if (Input.GetButtonDown("Y"))
 		{
-			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown(text2);
+			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown(skillButton2);
 		}
 		else if (Input.GetButtonUp("Y"))
 		{
-			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp(text2);
+			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp(skillButton2);
 		}
-		string text3 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(3);
-		if (text3 == string.Empty)
+		string skillButton3 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(3);
+		if (skillButton3 == string.Empty)
 		{
-			text3 = string.Empty;
 		}
 		else if (Input.GetButtonDown("B"))
 		{
-			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown(text3);
+			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown(skillButton3);
 		}
 		else if (Input.GetButtonUp("B"))
 		{
-			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp(text3);
+			UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonUp(skillButton3);
 		}
 		// RT and RB share one else-if chain, so a trigger press or release in the same frame wins
 		// over an RB edge.
