@@ -115,7 +115,7 @@ public class MyInputTester : MonoBehaviour
 			return index;
 		}
 		this.inputDisplayList[index].text = name + ": " + value;
-		return index += 1;
+		return index + 1;
 	}
 
 	private int OnDisplayInputSignal(int index, string name, float value)
@@ -125,7 +125,7 @@ public class MyInputTester : MonoBehaviour
 			return index;
 		}
 		this.inputDisplayList[index].text = name + ": " + value;
-		return index += 1;
+		return index + 1;
 	}
 
 	public void BtnClose()
@@ -135,7 +135,7 @@ public class MyInputTester : MonoBehaviour
 		{
 			if (obj)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}, false, false);
 	}

@@ -22,7 +22,7 @@ public class MyTweenPosition : MonoBehaviour
 
 	private bool isInit;
 
-	private bool isChangeSize;
+	private bool isMoving;
 
 	private float value;
 
@@ -30,7 +30,7 @@ public class MyTweenPosition : MonoBehaviour
 
 	private void Start()
 	{
-		this.origin = base.transform.localPosition;
+		this.origin = transform.localPosition;
 		this.isInit = true;
 		// The first OnEnable comes before Start, so the tween starts here.
 		this.OnEnable();
@@ -41,26 +41,26 @@ public class MyTweenPosition : MonoBehaviour
 		if (this.isPingPong)
 		{
 			this.value += this.speed * Time.deltaTime;
-			Vector3 a = this.fromPos - this.toPos;
+			Vector3 span = this.fromPos - this.toPos;
 			// (1 + sin v) / 2 runs 0..1, so the position swings between toPos and fromPos; v = 0
 			// gives the midpoint.
-			base.transform.localPosition = this.toPos + (1f + Mathf.Sin(this.value)) * 0.5f * a;
+			transform.localPosition = this.toPos + (1f + Mathf.Sin(this.value)) * 0.5f * span;
 			// times is compared against the sine argument in radians, so 4 is about 0.64 of a full
 			// cycle, not four cycles.
-			if (this.isOnce && this.value > (float)this.times)
+			if (this.isOnce && this.value > this.times)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
-		else if (this.isChangeSize)
+		else if (this.isMoving)
 		{
-			Vector3 a = this.toPos - base.transform.localPosition;
-			if (a.magnitude <= this.speed * Time.deltaTime)
+			Vector3 offset = this.toPos - transform.localPosition;
+			if (offset.magnitude <= this.speed * Time.deltaTime)
 			{
-				this.isChangeSize = false;
+				this.isMoving = false;
 			}
 			// Steps at speed straight toward toPos; the last step lands on it.
-			base.transform.localPosition += this.isChangeSize ? this.speed * Time.deltaTime * a.normalized : a;
+			transform.localPosition += this.isMoving ? this.speed * Time.deltaTime * offset.normalized : offset;
 		}
 	}
 
@@ -73,11 +73,11 @@ public class MyTweenPosition : MonoBehaviour
 		if (this.isOnce)
 		{
 			this.value = 0f;
-			base.transform.localPosition = this.fromPos;
+			transform.localPosition = this.fromPos;
 		}
 		if (!this.isPingPong)
 		{
-			this.isChangeSize = true;
+			this.isMoving = true;
 		}
 	}
 }

@@ -32,7 +32,7 @@ public class MyTweenScale : MonoBehaviour
 
 	private void Start()
 	{
-		this.origin = base.transform.localScale;
+		this.origin = transform.localScale;
 		this.isInit = true;
 		// The first OnEnable comes before Start, so the tween starts here.
 		this.OnEnable();
@@ -43,24 +43,24 @@ public class MyTweenScale : MonoBehaviour
 		if (this.isPingPong)
 		{
 			this.value += this.speed * Time.deltaTime;
-			Vector3 a = this.fromSize - this.toSize;
+			Vector3 span = this.fromSize - this.toSize;
 			// Example: fromSize 2, toSize 1 swings the scale between 1 and 2, with 1.5 at value 0.
-			base.transform.localScale = this.toSize + (1f + Mathf.Sin(this.value)) * 0.5f * a;
-			if (this.isOnce && this.value > (float)this.times)
+			transform.localScale = this.toSize + (1f + Mathf.Sin(this.value)) * 0.5f * span;
+			if (this.isOnce && this.value > this.times)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 		else if (this.isChangeSize)
 		{
 			// The tolerance grows with the step size so a frame's step cannot jump past the
 			// target; within it the scale lands on the target.
-			if (Extensions.AlmostEquals(base.transform.localScale, this.toSize, this.speed * Time.deltaTime * 5f))
+			if (transform.localScale.AlmostEquals(this.toSize, this.speed * Time.deltaTime * 5f))
 			{
 				this.isChangeSize = false;
 			}
 			// Scales all axes equally, so it suits uniform scales only.
-			base.transform.localScale = this.isChangeSize ? base.transform.localScale + this.speed * this.sign * Time.deltaTime * Vector3.one : this.toSize;
+			transform.localScale = this.isChangeSize ? transform.localScale + this.speed * this.sign * Time.deltaTime * Vector3.one : this.toSize;
 		}
 	}
 
@@ -73,12 +73,12 @@ public class MyTweenScale : MonoBehaviour
 		if (this.isOnce)
 		{
 			this.value = 0f;
-			base.transform.localScale = this.fromSize;
+			transform.localScale = this.fromSize;
 		}
 		if (!this.isPingPong)
 		{
 			this.isChangeSize = true;
-			this.sign = ((base.transform.localScale.magnitude > this.toSize.magnitude) ? -1f : 1f);
+			this.sign = ((transform.localScale.magnitude > this.toSize.magnitude) ? -1f : 1f);
 		}
 	}
 }

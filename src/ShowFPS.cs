@@ -46,7 +46,7 @@ public class ShowFPS : MonoBehaviour
 		// Real time is used, so the readout does not depend on timeScale.
 		if (realtimeSinceStartup > this.lastInterval + this.updateInterval)
 		{
-			this.FPS = (float)this.frames / (realtimeSinceStartup - this.lastInterval);
+			this.FPS = this.frames / (realtimeSinceStartup - this.lastInterval);
 			if (!this.isGUI)
 			{
 				// The static value is shared; it is reset on destroy so readers see 0 when no
@@ -71,7 +71,7 @@ public class ShowFPS : MonoBehaviour
 	{
 		if (this.isGUI)
 		{
-			GUILayout.Label("FPS:" + this.FPS.ToString("0.00"), new GUILayoutOption[0]);
+			GUILayout.Label("FPS:" + this.FPS.ToString("0.00"));
 		}
 	}
 }

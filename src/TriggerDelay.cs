@@ -59,15 +59,15 @@ public class TriggerDelay : MonoBehaviour
 		if (this.isOpen)
 		{
 			this.fPassedTime = 0f;
-			base.GetComponent<BoxCollider>().enabled = isOn;
+			GetComponent<BoxCollider>().enabled = isOn;
 		}
 	}
 
 	public void OnOpenTriggerDelay(float time)
 	{
 		this.fDelay = time;
-		base.enabled = true;
-		base.gameObject.SetActive(true);
+		enabled = true;
+		gameObject.SetActive(true);
 		// isOpen must be set before OnSetTrigger, which resets the timer and disables the collider
 		// only when it is open.
 		this.isOpen = true;
