@@ -32,7 +32,7 @@ public class BubbleTalkUI : MonoBehaviour
 		m_TalkContent.text = string.Empty;
 		m_TalkContent.color = new Color(249.0f/255.0f,249.0f/255.0f,249.0f/255.0f);
 		// Must come before the per-character time below, which reads the writer speed this sets.
-		SetText (PlayerSaveData.s_PlayerData.Language);
+		SetTextStyle(PlayerSaveData.s_PlayerData.Language);
 		m_NextWordTime = 1 / TalkWriter.Speed + 0.05f;
 
 		// talkId must be a key of DramaStaticData.s_DramaMap; the length used for timing is that
@@ -51,11 +51,11 @@ public class BubbleTalkUI : MonoBehaviour
 	public void StartWriter()
 	{
 		// Reapplied so the writer's Mode is set from MyLocalization before StartWrite reads it.
-		SetText (PlayerSaveData.s_PlayerData.Language);
+		SetTextStyle(PlayerSaveData.s_PlayerData.Language);
 		TalkWriter.StartWrite(m_content);
 	}
 
-	private void SetText(string language)
+	private void SetTextStyle(string language)
 	{
 		switch (language) 
 		{

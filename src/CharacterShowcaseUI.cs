@@ -14,7 +14,7 @@ public class CharacterShowcaseUI : MonoBehaviour
 		// Replaces any manager set in the inspector with the global one.
 		m_MyCharacterShowcaseManager = MyGameEventManager.s_MyGameEventManager.m_MyCharacterShowcaseManager;
 		MyEventTriggerListener.Get(m_CharacterImage).onDrag = OnImageDrag;
-		MyEventTriggerListener.Get(m_CharacterImage).onDown = OnIamgeDown;
+		MyEventTriggerListener.Get(m_CharacterImage).onDown = OnImageDown;
 		MyEventTriggerListener.Get(m_CharacterImage).onUp = OnImageUp;
 	}
 
@@ -38,15 +38,15 @@ public class CharacterShowcaseUI : MonoBehaviour
 		float valueX = 0;
 		float valueY = 0 ;
 
-		Vector2 nomalized = eventData.delta.normalized ;
+		Vector2 normalized = eventData.delta.normalized ;
 
 		// Only drags within about 60 degrees of horizontal rotate; the amount grows with the
 		// squared drag length, so a drag twice as fast turns four times as far.
-		if(nomalized.x > 0.5f)
+		if(normalized.x > 0.5f)
 		{
 			valueX = eventData.delta.sqrMagnitude * m_Speed * Time.deltaTime ;
 		}
-		else if(nomalized.x < -0.5f)
+		else if(normalized.x < -0.5f)
 		{
 			valueX = eventData.delta.sqrMagnitude * -m_Speed * Time.deltaTime ;
 		}
@@ -60,7 +60,7 @@ public class CharacterShowcaseUI : MonoBehaviour
 	/// </summary>
 	/// <param name="go">Go.</param>
 	/// <param name="eventData">Event data.</param>
-	public void OnIamgeDown (GameObject go,UnityEngine.EventSystems.PointerEventData eventData)
+	public void OnImageDown (GameObject go,UnityEngine.EventSystems.PointerEventData eventData)
 	{
                 m_PressPos = eventData.position;
 	}

@@ -86,13 +86,12 @@ public class GameItemBagControlUI : MonoBehaviour
 	{
 		// Expects ItemStack above zero; each call takes one full stack. Example: 25 items with
 		// stack 10 give slots of 10, 10 and 5; 0 items still give one slot.
-		int s = 0;
-		s = item_number - GameItemStaticDate.s_GameItemMap[item_id].ItemStack;
-		if(s > 0)
+		int rest = item_number - GameItemStaticDate.s_GameItemMap[item_id].ItemStack;
+		if(rest > 0)
 		{
 			MyGameItem item = new MyGameItem(item_id , GameItemStaticDate.s_GameItemMap[item_id].ItemStack);
 			CreateGameItemUI(item);
-			return DividedStack(item_id , s);
+			return DividedStack(item_id , rest);
 		}
 		else
 		{
@@ -112,8 +111,8 @@ public class GameItemBagControlUI : MonoBehaviour
 	/// <summary>
 	/// 選中道具並連接詳細欄位
 	/// </summary>
-	/// <param name="gmaeitemui">被選中的道具</param>
-	public void SelectGameItem(GameItemUI gmaeitemui)
+	/// <param name="gameItemUI">被選中的道具</param>
+	public void SelectGameItem(GameItemUI gameItemUI)
 	{
 		InitButton();
 
@@ -123,11 +122,11 @@ public class GameItemBagControlUI : MonoBehaviour
 		}
 
 		//選中
-		m_SelectGameItemUI = gmaeitemui;
+		m_SelectGameItemUI = gameItemUI;
 		m_SelectGameItemUI.m_isSelect = true;
 		// SetParent keeps the world transform, so local position and scale are reset after it to
 		// fit the slot.
-		m_select.SetParent(gmaeitemui.transform);
+		m_select.SetParent(gameItemUI.transform);
 		m_select.anchoredPosition = Vector2.zero ;
 		m_select.localScale = Vector3.one;
 		m_select.gameObject.SetActive(true);

@@ -29,7 +29,7 @@ public class HeadPortraitTalkUI : MonoBehaviour
     public float SetContent(int talkid)
     {
         m_TalkContent.text = string.Empty;
-        SetText(PlayerSaveData.s_PlayerData.Language);
+        SetFontSize(PlayerSaveData.s_PlayerData.Language);
 
         var text = MyLocalization.Get(DramaStaticData.s_DramaMap[talkid].Content);
 
@@ -111,7 +111,7 @@ public class HeadPortraitTalkUI : MonoBehaviour
         return nexttime;
     }
 
-    private void SetText(string language)
+    private void SetFontSize(string language)
     {
         // A return above 0 means "Chinese" appears after the first character, as in
         // "TraditionalChinese"; those languages get the larger font.

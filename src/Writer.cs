@@ -81,39 +81,39 @@ public class Writer : MonoBehaviour
 
             // A paragraph that wraps at the rect's width is cut into one entry per visual line,
             // preferring a space as the cut point.
-            string[] words = content.Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None);
-            for (int i = 0; i < words.Length; i++)
+            string[] paragraphs = content.Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None);
+            for (int i = 0; i < paragraphs.Length; i++)
             {
                 TextGenerator textGenerator = new TextGenerator();
                 TextGenerationSettings generationSettings = m_targetText.GetGenerationSettings(new Vector2(m_targetText.rectTransform.rect.width, m_targetText.rectTransform.rect.height));
-                textGenerator.Populate(words[i], generationSettings);
+                textGenerator.Populate(paragraphs[i], generationSettings);
 
                 if (textGenerator.lineCount > 1)
                 {
-                    var tter = textGenerator.GetCharactersArray();
-                    int lastIndex = words[i].Length - 1;
+                    var charInfos = textGenerator.GetCharactersArray();
+                    int lastIndex = paragraphs[i].Length - 1;
                     int lastLength = 0;
                     float charWidth = 0;
                     // Widths are summed from the last character back, so each paragraph's pieces
                     // enter the list last piece first.
                     for (int j = lastIndex; j >= 0; j--)
                     {
-                        charWidth = charWidth + tter[j].charWidth;
+                        charWidth = charWidth + charInfos[j].charWidth;
                         // A character wider than the rect stays alone on its line.
-                        if (charWidth > textGenerator.rectExtents.width && charWidth > tter[j].charWidth)
+                        if (charWidth > textGenerator.rectExtents.width && charWidth > charInfos[j].charWidth)
                         {
                             charWidth = 0;
                             j = j + 1;
                             int lastNextCharIndex = j;
                             bool isFind = false;
-                            if (words[i][j] != ' ')
+                            if (paragraphs[i][j] != ' ')
                             {
                                 if (lastLength == 0)
                                 {
-                                    for (int k = j; k < words[i].Length - 1; k++)
+                                    for (int k = j; k < paragraphs[i].Length - 1; k++)
                                     {
                                         j = j + 1;
-                                        if (words[i][j] == ' ')
+                                        if (paragraphs[i][j] == ' ')
                                         {
                                             isFind = true;
                                             break;
@@ -125,7 +125,7 @@ public class Writer : MonoBehaviour
                                     for (int k = j; k < lastLength - 1; k++)
                                     {
                                         j = j + 1;
-                                        if (words[i][j] == ' ')
+                                        if (paragraphs[i][j] == ' ')
                                         {
                                             isFind = true;
                                             break;
@@ -139,26 +139,26 @@ public class Writer : MonoBehaviour
 
                             if (lastLength == 0)
                             {
-                                m_textList.Add(words[i].Substring(j));
+                                m_textList.Add(paragraphs[i].Substring(j));
                                 lastLength = j;
                             }
                             else
                             {
-                                m_textList.Add(words[i].Substring(j, lastLength - j));
+                                m_textList.Add(paragraphs[i].Substring(j, lastLength - j));
                                 lastLength = j;
                             }
                         }
                     }
 
                     if (lastLength != 0)
-                        m_textList.Add(words[i].Substring(0, lastLength));
+                        m_textList.Add(paragraphs[i].Substring(0, lastLength));
                     else
-                        m_textList.Add(words[i]);
+                        m_textList.Add(paragraphs[i]);
 
                 }
                 else
                 {
-                    m_textList.Add(words[i]);
+                    m_textList.Add(paragraphs[i]);
                 }
             }
             
