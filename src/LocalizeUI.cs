@@ -114,7 +114,7 @@ public class LocalizeUI : MonoBehaviour
                             //使用該行的最後一個字 c++會重覆
                             c++;
 
-                            int c2 = c;
+                            int breakIndex = c;
                             // 換新的一行 如果剛好前差一格不是空格 往下一行繼續 如果是空格 就往上加一換到下一行 如果找不到空格就整行往下移
                             bool isHaveBlank = false;
                             // When the break falls inside a word, the break point moves forward to
@@ -150,7 +150,7 @@ public class LocalizeUI : MonoBehaviour
 
                                 if (isHaveBlank == false)
                                 {
-                                    c = c2;
+                                    c = breakIndex;
                                 }
                             }
 
