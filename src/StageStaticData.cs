@@ -83,11 +83,11 @@ public class StageStaticData
 					foreach (string str in allItemType)
 					{
 						string[] data = str.Split(':');
-						int ID = int.Parse(data[0]);
+						int itemID = int.Parse(data[0]);
 						int count = int.Parse(data[1]);
-						if (GameItemStaticDate.s_GameItemMap.ContainsKey(ID))
+						if (GameItemStaticDate.s_GameItemMap.ContainsKey(itemID))
 						{
-							m_DefaultItemList.Add(new MyGameItem(ID, count));
+							m_DefaultItemList.Add(new MyGameItem(itemID, count));
 						}
 					}
 				}
