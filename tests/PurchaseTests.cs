@@ -116,7 +116,7 @@ public class PurchaseTests : World
         string done = "RestorePurchases continuing: True. If no further messages, no purchases available to restore.";
         Assert.True(Logged(done));
         Assert.False(Save.IsTransactionRestored);
-        Button restore = Get(SettingsTests.Panel(null));
+        Button restore = RestoreButton(SettingsTests.Panel(null));
         Assert.True(restore.transform.parent.gameObject.activeSelf && restore.interactable);
         Host.Logs.Clear();
         SettingsTests.Click(restore);
@@ -127,8 +127,8 @@ public class PurchaseTests : World
         Save.IsTransactionRestored = true;
         Iap.OnShowRestoreUI();
         Assert.Null(SettingsTests.Msg());
-        Assert.False(Get(SettingsTests.Panel(null)).interactable);
+        Assert.False(RestoreButton(SettingsTests.Panel(null)).interactable);
     }
 
-    static Button Get(SystemUIControl ui) { return Player.Get<Button>(ui, "m_RestoreButton"); }
+    static Button RestoreButton(SystemUIControl ui) { return Player.Get<Button>(ui, "m_RestoreButton"); }
 }

@@ -61,9 +61,7 @@ public class SettingsTests : World
         return shown ? Get<Text>(MsgControlUI.s_MsgControlUI, "m_MsgText").text : null;
     }
 
-    static T F<T>(SystemUIControl ui, string field) { return Get<T>(ui, field); }
-
-    static bool On(SystemUIControl ui, string field) { return F<GameObject>(ui, field).activeSelf; }
+    static bool On(SystemUIControl ui, string field) { return Get<GameObject>(ui, field).activeSelf; }
 
     public override void Dispose()
     {
@@ -82,16 +80,16 @@ public class SettingsTests : World
         ui.OnOpenSynopsisPage();
         ui.SetActive(false);
         ui.SetActive(true);
-        Assert.Equal("Ann", F<LocalizeUI>(ui, "m_Title").theText.text);
+        Assert.Equal("Ann", Get<LocalizeUI>(ui, "m_Title").theText.text);
         Assert.True(On(ui, "m_MenuPage") && On(ui, "MenuButtons") && !On(ui, "m_SynopsisPage"));
-        Assert.False(F<Toggle>(ui, "m_SoundToggle").isOn);
-        Assert.True(F<Toggle>(ui, "m_LogToggle").isOn);
+        Assert.False(Get<Toggle>(ui, "m_SoundToggle").isOn);
+        Assert.True(Get<Toggle>(ui, "m_LogToggle").isOn);
         Assert.Equal(97, ui.GetComponent<Canvas>().sortingOrder);
-        Assert.False(F<GameObject>(ui, "MenuButtons").transform.GetChild(0).gameObject.activeSelf);
-        Assert.True(F<Button>(ui, "m_FBButton").interactable);
-        Assert.Equal(MyLocalization.Get(77569), F<Text>(ui, "m_FBBtnText").text);
-        Assert.False(F<Button>(ui, "m_RestoreButton").transform.parent.gameObject.activeSelf);
-        Assert.False(F<GameObject[]>(ui, "TestOptions")[0].activeSelf);
+        Assert.False(Get<GameObject>(ui, "MenuButtons").transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(Get<Button>(ui, "m_FBButton").interactable);
+        Assert.Equal(MyLocalization.Get(77569), Get<Text>(ui, "m_FBBtnText").text);
+        Assert.False(Get<Button>(ui, "m_RestoreButton").transform.parent.gameObject.activeSelf);
+        Assert.False(Get<GameObject[]>(ui, "TestOptions")[0].activeSelf);
     }
 
     static int[] Shown(Toggle[] t) { return Enumerable.Range(0, 12).Where(i => t[i].transform.parent.gameObject.activeSelf).ToArray(); }
@@ -102,18 +100,18 @@ public class SettingsTests : World
         Boot();
         Save.Language = "Klingon";
         Save.IsChineseVer = true;
-        Toggle[] t = F<Toggle[]>(Panel(null), "LangOptions");
+        Toggle[] t = Get<Toggle[]>(Panel(null), "LangOptions");
         Assert.Equal(new[] { 0, 1, 2 }, Shown(t));
         Assert.True(t[1].isOn && !t[0].isOn);
         Assert.Equal(11, t[0].transform.parent.GetSiblingIndex());
         Save.IsChineseVer = false;
         Save.IsMiddleEastVer = true;
-        t = F<Toggle[]>(Panel(null), "LangOptions");
+        t = Get<Toggle[]>(Panel(null), "LangOptions");
         Assert.Equal(new[] { 0, 8 }, Shown(t));
         Assert.True(t[8].isOn);
         Save.IsMiddleEastVer = false;
         Save.Language = "French";
-        t = F<Toggle[]>(Panel(null), "LangOptions");
+        t = Get<Toggle[]>(Panel(null), "LangOptions");
         Assert.Equal(new[] { 0, 3, 4, 5, 6, 7, 9, 10, 11 }, Shown(t));
         Assert.True(t[5].isOn && !t[0].isOn);
         Assert.Equal(0, t[0].transform.parent.GetSiblingIndex());
@@ -130,25 +128,25 @@ public class SettingsTests : World
         ShowFPS fps = Child(new GameObject("CanvesTestUse"), "FPS").AddComponent<ShowFPS>();
         fps.m_Text = NewText(fps.gameObject, "Text");
         SystemUIControl ui = Panel(Hub.m_GameManagerControl);
-        Assert.True(F<GameObject[]>(ui, "TestOptions")[0].activeSelf);
+        Assert.True(Get<GameObject[]>(ui, "TestOptions")[0].activeSelf);
         Assert.True(main.IsUseKeyboard);
-        Click(F<Toggle>(ui, "m_KeyboardToggle"));
+        Click(Get<Toggle>(ui, "m_KeyboardToggle"));
         Assert.False(main.IsUseKeyboard);
-        Click(F<Toggle>(ui, "m_SoundToggle"));
+        Click(Get<Toggle>(ui, "m_SoundToggle"));
         Assert.True(Save.IsMute && AudioListener.volume == 0f);
-        Click(F<Toggle>(ui, "m_SoundToggle"));
+        Click(Get<Toggle>(ui, "m_SoundToggle"));
         Assert.True(!Save.IsMute && AudioListener.volume == 1f);
-        Click(F<Toggle>(ui, "m_LogToggle"));
+        Click(Get<Toggle>(ui, "m_LogToggle"));
         Host.Run(1f);
         Assert.True(PlayerPrefs.GetInt("IsShowLog") == 1 && Hub.m_Reporter.activeSelf);
         Assert.EndsWith(" FPS", fps.m_Text.text);
-        Click(F<Toggle>(ui, "m_LogToggle"));
+        Click(Get<Toggle>(ui, "m_LogToggle"));
         Assert.True(PlayerPrefs.GetInt("IsShowLog") == 0 && !Hub.m_Reporter.activeSelf && !fps.isOpen);
         Assert.Empty(fps.m_Text.text);
-        Click(F<Toggle>(ui, "m_TestModeToggle"));
+        Click(Get<Toggle>(ui, "m_TestModeToggle"));
         Assert.True(Save.IsTestMode);
         ui.SetActive(true);
-        Click(F<Toggle>(ui, "m_FastToggle"));
+        Click(Get<Toggle>(ui, "m_FastToggle"));
         ui.SetActive(false);
         Assert.Equal(2.5f, Time.timeScale);
         ui.SetActive(true);
@@ -156,7 +154,7 @@ public class SettingsTests : World
         ui.SetActive(false);
         Assert.Equal(2.5f, Time.timeScale);
         ui.SetActive(true);
-        Click(F<Toggle>(ui, "m_FastToggle"));
+        Click(Get<Toggle>(ui, "m_FastToggle"));
         ui.SetActive(false);
         Assert.Equal(1f, Time.timeScale);
     }
@@ -220,7 +218,6 @@ public class SettingsTests : World
         Boot();
         EnterStage(120003);
         GameManagerControl gm = Hub.m_GameManagerControl;
-        Transform player = gm.m_CharacterManager.player.transform;
         SystemUIControl ui = Panel(gm);
         ui.SetActive(true);
         ui.OnBtnQuickPass();
@@ -228,7 +225,7 @@ public class SettingsTests : World
         Assert.True(new[] { 100004, 100006, 100023, 100032 }.All(id => Hub.m_MyTaskManagerControl.m_TaskStates[id]));
         Assert.True(Hub.m_MyGameItemManager.MyGameItemBag.ContainsKey(3002));
         Assert.True(gm.m_MainUI.m_gAngerButton.activeSelf && !Get<GameObject>(gm.m_MainUI, "m_gDirection").activeSelf);
-        player = gm.m_CharacterManager.player.transform;
+        Transform player = gm.m_CharacterManager.player.transform;
         Assert.Equal(new Vector3(20f, 0f, 5f), player.position);
         Assert.Equal(player.position, Save.NowChapPositionSaved);
         Assert.True(Save.NowChapRotationSaved.AlmostEquals(new Vector3(0f, 90f, 0f), 0.01f));
@@ -248,14 +245,14 @@ public class SettingsTests : World
         EnterStage(120002);
         GameManagerControl gm = Hub.m_GameManagerControl;
         SystemUIControl ui = Panel(gm);
-        Click(F<Button>(ui, "m_FBButton"));
+        Click(Get<Button>(ui, "m_FBButton"));
         Assert.True(gm.IsGamePause && !gm.m_MainUI.IsUiEnable);
         Assert.Equal(MyLocalization.Get(75031), Msg());
         Assert.True(Save.IsBindFB && Save.FBUserID == "fb42");
         MsgControlUI.s_MsgControlUI.OnBtnYes();
         Assert.True(!gm.IsGamePause && gm.m_MainUI.IsUiEnable);
         Assert.Contains("設定暱稱和綁定FB:FB綁定完成", Host.Logs);
-        Assert.False(F<Button>(Panel(gm), "m_FBButton").interactable);
+        Assert.False(Get<Button>(Panel(gm), "m_FBButton").interactable);
         Save.IsBindFB = false;
         ui.OnBtnFB();
         Assert.Equal(MyLocalization.Get(75030), Msg());
@@ -307,9 +304,9 @@ public class SettingsTests : World
         Host.Identifier = "com.studio.veltevik";
         Boot();
         SystemUIControl ui = Panel(null);
-        LocalizeUI synopsis = F<LocalizeUI>(ui, "m_SynopsisContent"), clause = F<LocalizeUI>(ui, "m_ClauseStatementContent");
+        LocalizeUI synopsis = Get<LocalizeUI>(ui, "m_SynopsisContent"), clause = Get<LocalizeUI>(ui, "m_ClauseStatementContent");
         ui.OnOpenIntroButtons();
-        Assert.True(F<LocalizeUI>(ui, "m_Title").key == 77578 && On(ui, "IntroButtons") && !On(ui, "MenuButtons"));
+        Assert.True(Get<LocalizeUI>(ui, "m_Title").key == 77578 && On(ui, "IntroButtons") && !On(ui, "MenuButtons"));
         ui.OnOpenSynopsisPage();
         ui.OnSetSynopsis(2);
         ui.OnSetSynopsis(3);
@@ -340,12 +337,12 @@ public class SettingsTests : World
         Assert.True(On(ui, "m_LanguagePage"));
         MsgControlUI.s_MsgControlUI.OnBtnNo();
         ui.OnBtnReturnOrClose();
-        Assert.True(!On(ui, "m_LanguagePage") && On(ui, "MenuButtons") && F<LocalizeUI>(ui, "m_Title").theText.text == "Guest");
+        Assert.True(!On(ui, "m_LanguagePage") && On(ui, "MenuButtons") && Get<LocalizeUI>(ui, "m_Title").theText.text == "Guest");
         ui.OnBtnReturnOrClose();
         Assert.False(ui.gameObject.activeSelf);
         Save.IsLinkInternet = false;
         ui = Panel(null);
         ui.OnSetClauseStatement(1);
-        Assert.False(ui.SiteButton.activeSelf || F<Button>(ui, "m_RankButton").transform.parent.gameObject.activeSelf || F<Button>(ui, "m_FBButton").interactable);
+        Assert.False(ui.SiteButton.activeSelf || Get<Button>(ui, "m_RankButton").transform.parent.gameObject.activeSelf || Get<Button>(ui, "m_FBButton").interactable);
     }
 }

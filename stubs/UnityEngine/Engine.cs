@@ -66,8 +66,7 @@ namespace UnityEngine
             if (mi == null) return;
             try
             {
-                object r = mi.Invoke(c, null);
-                IEnumerator routine = r as IEnumerator;
+                IEnumerator routine = mi.Invoke(c, null) as IEnumerator;
                 if (routine != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, routine);
             }
             catch (TargetInvocationException e)
