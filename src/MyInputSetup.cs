@@ -325,6 +325,7 @@ public class MyInputSetup : MonoBehaviour
 		string skillButton1 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(1);
 		if (skillButton1 == string.Empty)
 		{
+			// No skill in this slot: the press is ignored.
 		}
 		else if (Input.GetButtonDown("X"))
 		{
@@ -337,6 +338,7 @@ public class MyInputSetup : MonoBehaviour
 		string skillButton2 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(2);
 		if (skillButton2 == string.Empty)
 		{
+			// No skill in this slot: the press is ignored.
 		}
 		else if (Input.GetButtonDown("Y"))
 		{
@@ -349,6 +351,7 @@ public class MyInputSetup : MonoBehaviour
 		string skillButton3 = MyGameEventManager.s_MyGameEventManager.m_GameManagerControl.m_MainUI.m_SelectSkillUI.GetSkillBtnHandlerName(3);
 		if (skillButton3 == string.Empty)
 		{
+			// No skill in this slot: the press is ignored.
 		}
 		else if (Input.GetButtonDown("B"))
 		{
